@@ -1,0 +1,8 @@
+namespace CsvGen
+{
+    public interface ICsvObject
+    {
+        string GetCsvHeaders();
+        string GetData();
+    }
+}

@@ -1,0 +1,7 @@
+using System.Windows;
+
+namespace OrDataAnalyzer
+{
+    public class App:Application
+    {}
+}
