@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -93,6 +94,21 @@ namespace AdvancedLogsMerge.Tests
                 "INFO 13/12/2026 10:00:00 boot", "26-12-13 10:00:01.000 start", "26-12-13 10:00:04.500 work",
                 "INFO 13/12/2026 10:00:05 ready", "26-12-13 10:00:09.000 stop"
             }, rows);
+        }
+
+        [Fact]
+        public void UnregisteredMargeWritesExactlyTheFirstHundredRows()
+        {
+            var folder = NewFolder();
+            var start = new DateTime(2026, 12, 13, 10, 0, 0);
+            Func<int, string> row = second => start.AddSeconds(second).ToString(ShortFormat, CultureInfo.InvariantCulture) + " row " + second;
+            var even = WriteLog(folder, "even.log", Enumerable.Range(0, 80).Select(i => row(2 * i)));
+            var odd = WriteLog(folder, "odd.log", Enumerable.Range(0, 80).Select(i => row(2 * i + 1)));
+
+            Assert.False(Singleton.Instance<LicenseObj>().IsLicensed);
+            var rows = Marge(folder, new[] { even, odd });
+
+            Assert.Equal(Enumerable.Range(0, 100).Select(row), rows);
         }
     }
 }

@@ -98,7 +98,7 @@ namespace AdvancedLogsMarge.General
 
                 if (!islicensed)
                 {
-                    if (tickcount > 100)
+                    if (tickcount >= 100)
                     {
                         HelperClass.AppandText(savedFileName, txt.ToString());
                         return;
