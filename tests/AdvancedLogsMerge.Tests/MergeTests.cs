@@ -79,7 +79,7 @@ namespace AdvancedLogsMerge.Tests
             var folder = NewFolder();
             var first = WriteLog(folder, "first.log", new[]
             {
-                "26-12-13 10:00:01.000 start", "", "26-12-13 10:00:04.500 work", "26-12-13 10:00:09.000 stop"
+                "26-12-13 10:00:01.000 start", "", "26-12-13 10:00:04.500 work", "   at Worker.Run()", "26-12-13 10:00:09.000 stop"
             });
             var second = WriteLog(folder, "second.log", new[]
             {
@@ -92,7 +92,7 @@ namespace AdvancedLogsMerge.Tests
             Assert.Equal(new[]
             {
                 "INFO 13/12/2026 10:00:00 boot", "26-12-13 10:00:01.000 start", "26-12-13 10:00:04.500 work",
-                "INFO 13/12/2026 10:00:05 ready", "26-12-13 10:00:09.000 stop"
+                "   at Worker.Run()", "INFO 13/12/2026 10:00:05 ready", "26-12-13 10:00:09.000 stop"
             }, rows);
         }
 

@@ -41,7 +41,8 @@ namespace AdvancedLogsMarge.General
                     return ParssTime(m.Groups[0].Value, timeFromat.Format);
 
             }
-            return DateTime.MaxValue;
+            // A row without a timestamp (a stack trace line) comes out right after the row before it.
+            return DateTime.MinValue;
         }
 
         public static DateTime ParssTime(string time)
