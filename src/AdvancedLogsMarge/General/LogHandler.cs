@@ -113,7 +113,9 @@ namespace AdvancedLogsMarge.General
          {
              
              InProgress = false;
-             if (StopScanning)
+             if (e.Error != null)
+                 HelperClass.ShowMessageBox(e.Error.Message);
+             else if (StopScanning)
                  HelperClass.ShowMessageBox("Process Stopped");
              else
                  HelperClass.ShowMessageBox("Process completed");
