@@ -36,9 +36,8 @@ namespace CsvGen
             // as it is.
             filename = filename.Contains(".csv") ? filename : filename + ".csv";
 
-            // Append mode means an existing file gets a second header and more rows after its old
-            // content.
-            StreamWriter sw = new StreamWriter(filename, true);
+            // An existing file is overwritten, as the save dialog asked.
+            StreamWriter sw = new StreamWriter(filename, false);
             
             sw.WriteLine(csvObject.First().GetCsvHeaders());
             foreach (var obj in csvObject)
