@@ -69,8 +69,16 @@ namespace AdvancedLogsMerge
         private void regexTestBtn_Click(object sender, RoutedEventArgs e)
         {
             // Whole match group 0 is used. With an empty regex, an empty row or no match, the box
-            // is cleared to an empty string.
-            extructedDateTimeTxb.Text = HelperClass.RegexFindMatch(regexPatternCmb.Text, logRowTxb.Text);
+            // is cleared to an empty string. An invalid regex is shown as an error.
+            try
+            {
+                extructedDateTimeTxb.Text = HelperClass.RegexFindMatch(regexPatternCmb.Text, logRowTxb.Text);
+            }
+            catch (ArgumentException ex)
+            {
+                extructedDateTimeTxb.Text = String.Empty;
+                MessageBox.Show(ex.Message, "Error");
+            }
             // The background resets to white so a colour from an earlier format test does not stay
             // on the new text.
             extructedDateTimeTxb.Background = Brushes.White;
