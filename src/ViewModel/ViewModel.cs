@@ -240,9 +240,20 @@ namespace ViewModel
                     var filename = HelperClass.OpenFile();
                     if (String.IsNullOrEmpty(filename))
                         break;
-                    var patternList = HelperClass.GetFormats(filename);
+                    List<TimeFromat> patternList = null;
+                    try
+                    {
+                        patternList = HelperClass.GetFormats(filename);
+                    }
+                    catch (Exception ex)
+                    {
+                        // A line without the delimiter, or a file that cannot be read, loads nothing.
+                        HelperClass.ShowMessageBox(ex.Message);
+                    }
                     // Loaded patterns are appended to the current list, not replacing it.
-                    // GetFormats returns null for a missing file.
+                    // GetFormats returns null for a missing file, and nothing is loaded.
+                    if (patternList == null)
+                        break;
                     foreach (TimeFromat timeFromat in patternList)
                     {
                         var timepattern = timeFromat as TimeFromat;
