@@ -70,8 +70,8 @@ namespace AdvancedLogsMerge
             }
             catch
             {
-                // An exception overwrites the sample input box, not the result box.
-                convertedTxb.Text = "Invalid Format";
+                dateTimeResTxb.Text = "Invalid Format";
+                dateTimeResTxb.Background = Brushes.Red;
             }
         }
 

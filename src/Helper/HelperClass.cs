@@ -54,8 +54,7 @@ namespace Helper
         /// <returns></returns>
         public static bool ShowWarningMessageBox(string message)
         {
-            // The message argument is ignored; the box always shows the same fixed text.
-            var v = System.Windows.Forms.MessageBox.Show("Overwrite Pattern list", "Warning",
+            var v = System.Windows.Forms.MessageBox.Show(message, "Warning",
                 System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning);
 
             return (v == System.Windows.Forms.DialogResult.Yes);
@@ -120,22 +119,24 @@ namespace Helper
             var contents = string.Empty;
             try
             {
-                TextReader tr = new StreamReader(fileName);
-                String str = String.Empty;
-                while ((str = tr.ReadLine()) != null)
+                using (TextReader tr = new StreamReader(fileName))
                 {
-                     // Blank lines are skipped. A line without the delimiter gives a single item,
-                     // and item[1] throws, which ends the whole load as an Exception.
-                     if(!string.IsNullOrEmpty(str))
-                     { 
-                         var item = str.Split(new string[] { delimiter }, StringSplitOptions.None);
-                         // The file order is regex first, then format, so the indices are reversed
-                         // to fit the constructor's order, format first.
-                         timeFormaList.Add(new TimeFromat(item[1], item[0]));
-                     }
+                    String str = String.Empty;
+                    while ((str = tr.ReadLine()) != null)
+                    {
+                         // Blank lines are skipped. A line without the delimiter gives a single item,
+                         // and item[1] throws, which closes the file and ends the whole load as an Exception.
+                         if(!string.IsNullOrEmpty(str))
+                         { 
+                             var item = str.Split(new string[] { delimiter }, StringSplitOptions.None);
+                             // The file order is regex first, then format, so the indices are reversed
+                             // to fit the constructor's order, format first.
+                             timeFormaList.Add(new TimeFromat(item[1], item[0]));
+                         }
+                    }
+                    tr.Close();
+                    tr.Dispose();
                 }
-                tr.Close();
-                tr.Dispose();
             }
             catch (Exception ex)
             {

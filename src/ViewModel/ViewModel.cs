@@ -210,7 +210,6 @@ namespace ViewModel
                     OnPropertyChanged("PatternList");
                     break;
                 case "savePattern":
-                    // The dialog shows its own fixed wording, whatever text is passed in here.
                     var answer = HelperClass.ShowWarningMessageBox("Overwrite Pattern list?");
                     if (!answer)
                         break;
