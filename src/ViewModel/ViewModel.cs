@@ -217,10 +217,9 @@ namespace ViewModel
                     StringBuilder builderPatternList = new StringBuilder();
                     foreach (var pattern in PatternList)
                     {
-                        var time = pattern as TimeFromat;
                         // Each line is written as regex, then delimiter, then format. GetFormats
                         // splits on the same delimiter, so it reads these files back.
-                        builderPatternList.AppendLine(time.RegexPattern+HelperClass.delimiter+time.Format);
+                        builderPatternList.AppendLine(pattern.RegexPattern+HelperClass.delimiter+pattern.Format);
                     }
                     HelperClass.SaveTextTofile(PATTERN_CONFIG_FILE, builderPatternList.ToString());
                     HelperClass.ShowMessageBox("Pattern List Updated");
@@ -229,8 +228,7 @@ namespace ViewModel
                     StringBuilder builder = new StringBuilder();
                     foreach (var pattern in PatternList)
                     {
-                        var time = pattern as TimeFromat;
-                        builder.AppendLine(time.RegexPattern + HelperClass.delimiter + time.Format);
+                        builder.AppendLine(pattern.RegexPattern + HelperClass.delimiter + pattern.Format);
                     }
                     // An empty file name makes SaveTextTofile ask the user for a path.
                     HelperClass.SaveTextTofile(string.Empty, builder.ToString());
@@ -255,8 +253,7 @@ namespace ViewModel
                         break;
                     foreach (TimeFromat timeFromat in patternList)
                     {
-                        var timepattern = timeFromat as TimeFromat;
-                        PatternList.Add(timepattern);
+                        PatternList.Add(timeFromat);
                     }
                     break;
                 case "Scan":
@@ -271,8 +268,7 @@ namespace ViewModel
                         var timeList = new List<TimeFromat>();
                         foreach (var pattern in _patternList)
                         {
-                            var time = pattern as TimeFromat;
-                            timeList.Add(time);
+                            timeList.Add(pattern);
                         }
                         // The output path comes from the save dialog, and a cancelled dialog gives
                         // an empty string. Patterns are copied to a plain list so the merge does
