@@ -27,7 +27,6 @@ namespace CsvGen
             // A cancelled dialog gives an empty name, and nothing is written.
             if (string.IsNullOrEmpty(filename)) return;
 
-            var csvObject = data;
             // An empty sequence returns before any file is opened, because the header comes from
             // the first item.
             if (data.Count() == 0) return;
@@ -39,8 +38,8 @@ namespace CsvGen
             // An existing file is overwritten, as the save dialog asked.
             StreamWriter sw = new StreamWriter(filename, false);
             
-            sw.WriteLine(csvObject.First().GetCsvHeaders());
-            foreach (var obj in csvObject)
+            sw.WriteLine(data.First().GetCsvHeaders());
+            foreach (var obj in data)
             {
                 sw.WriteLine(obj.GetData());
             }

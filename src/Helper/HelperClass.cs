@@ -86,7 +86,6 @@ namespace Helper
                 return null;
 
             var listString = new List<string>();
-            var contents = string.Empty;
             try
             {
                 TextReader tr = new StreamReader(fileName);
@@ -116,7 +115,6 @@ namespace Helper
                 return null;
 
             var timeFormaList = new List<TimeFromat>();
-            var contents = string.Empty;
             try
             {
                 using (TextReader tr = new StreamReader(fileName))
