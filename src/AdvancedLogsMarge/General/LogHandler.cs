@@ -64,9 +64,7 @@ namespace AdvancedLogsMarge.General
                     for (int i = 0; i < fileCount; i++)
                     {
                         currentMessage = logInstance[i].GetNextMessage();
-                        if (currentMessage == null)
-                        {}
-                        else 
+                        if (currentMessage != null)
                             messages.Add(currentMessage);
                     }
                 }                
