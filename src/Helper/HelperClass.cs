@@ -132,8 +132,6 @@ namespace Helper
                              timeFormaList.Add(new TimeFromat(item[1], item[0]));
                          }
                     }
-                    tr.Close();
-                    tr.Dispose();
                 }
             }
             catch (Exception ex)
